@@ -2,6 +2,8 @@ using Xamarin.Forms;
 
 using Lansavan.Core.ViewModels;
 
+using Menu = Lansavan.Core.ViewModels.Menu;
+
 namespace Lansavan.Core.Views
 {
 	public partial class MainView : MasterDetailPage

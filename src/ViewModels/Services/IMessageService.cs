@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Lansavan.Core.ViewModels.Services
+{
+	public interface IMessageService
+	{
+		Task ShowAsync(string message);
+	}
+}

@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace Lansavan.Core.Views
+{
+	public partial class LoginView : ContentPage
+	{
+		public LoginView()
+		{
+			InitializeComponent();
+		}
+	}
+}
