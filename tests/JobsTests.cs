@@ -85,7 +85,8 @@ namespace Lansavan.Tests
 			Login(" clinicasol ", "marta", "sol123");
 			Wait(() => Logged("page MainView"));
 			Assert.Equal("Marta Ribeiro", App.Sistema.NomeUsuario);
-			Assert.Equal(("clinicasol", "marta", false), (App.Database.Recuperar().Cliente, App.Database.Recuperar().Usuario, App.Database.Recuperar().Manter));
+			var salvo = App.Database.Recuperar();
+			Assert.Equal(("clinicasol", "marta", false), (salvo.Cliente, salvo.Usuario, salvo.Manter));
 		}
 
 		[Theory]

@@ -32,6 +32,7 @@ namespace Lansavan.Host
 			Start(args[0]);
 			string line;
 			while ((line = Console.ReadLine()) != null) Input(line);
+			mainThread.Join();
 		}
 
 		/// <summary>
