@@ -61,9 +61,17 @@ namespace Lansavan.Tests
 		static MainView Main => (MainView)Application.Current.MainPage;
 		static Page Detail => ((NavigationPage)Main.Detail).CurrentPage;
 
+		static bool menuChangedOffMainThread;
+
 		static MasterViewModel LoginToMenu(string usuario, string senha, int itens)
 		{
 			Start();
+			menuChangedOffMainThread = false;
+			Device.BeginInvokeOnMainThread(() => Application.Current.PropertyChanged += (sender, e) =>
+			{
+				if (e.PropertyName == "MainPage" && Application.Current.MainPage is MainView main)
+					((MasterViewModel)main.Master.BindingContext).Lista.CollectionChanged += (list, change) => menuChangedOffMainThread |= Device.IsInvokeRequired;
+			});
 			Login("clinicasol", usuario, senha);
 			Wait(() => Logged("page MainView"));
 			var menu = (MasterViewModel)Main.Master.BindingContext;
@@ -134,6 +142,7 @@ namespace Lansavan.Tests
 			Thread.Sleep(500);
 			Assert.Equal(nome, menu.Nome);
 			Assert.Equal(opcoes, menu.Lista.Select(item => item.Option));
+			Assert.False(menuChangedOffMainThread);
 		}
 
 		[Fact]

@@ -96,9 +96,8 @@ namespace Lansavan.Core.ViewModels
 
 				foreach (var data in datas)
 				{
-					// Items are added from a background thread to a collection that may already be
-					// bound to the list view.
-					if (data == "TodasAgendaConsulta") lista.Add(new Menu() { Option = "Todas Agendas", Image = "calendar3.png", Tipo = typeof(TodasAgendasView) });					
+					// The collection may already be bound to the list view, so items are added on the main thread.
+					if (data == "TodasAgendaConsulta") Device.BeginInvokeOnMainThread(() => lista.Add(new Menu() { Option = "Todas Agendas", Image = "calendar3.png", Tipo = typeof(TodasAgendasView) }));					
 				}
 			}
 			catch (Exception e) { Device.BeginInvokeOnMainThread(() => {
