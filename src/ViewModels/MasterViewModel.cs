@@ -12,7 +12,6 @@ using Lansavan.Core.ViewModels.Services;
 using Lansavan.Core.Http;
 
 using DTO = Lansavan.Core.Models;
-using ViewModel = Lansavan.Core.ViewModels;
 using Lansavan.Core.Views;
 
 namespace Lansavan.Core.ViewModels
@@ -63,15 +62,15 @@ namespace Lansavan.Core.ViewModels
 				new Menu(){ Option = "Minhas Agendas", Image = "calendar2.png", Tipo = typeof(AgendaView) },
 			};
 			// Runs off the UI thread; the returned list is handed back before the server replies.
-			Task.Run(() => ConsultarDatas(lista));
+			Task.Run(() => ConsultarProcessos(lista));
 			return lista;
 		}
 
-		async void ConsultarDatas(ObservableCollection<Menu> lista)
+		async void ConsultarProcessos(ObservableCollection<Menu> lista)
 		{
 			try
 			{
-				var requestDatas = await APIRequestFactory.ApiRequest(
+				var requestProcessos = await APIRequestFactory.ApiRequest(
 				App.Sistema,
 				"Configuracao",
 				"GetProcessoMobile",
@@ -80,24 +79,24 @@ namespace Lansavan.Core.ViewModels
 
 				// On failure the main page is rebuilt, which creates a new menu and queries the
 				// server again.
-				if (requestDatas.HasError)
+				if (requestProcessos.HasError)
 				{
 					Device.BeginInvokeOnMainThread(() => {
-						Message.ShowAsync($"Houve um erro ao consultar o Menu. Tente Novamente. Erro: {requestDatas.ErrorMessage}");
+						Message.ShowAsync($"Houve um erro ao consultar o Menu. Tente Novamente. Erro: {requestProcessos.ErrorMessage}");
 						Application.Current.MainPage = new MainView();
 					});
 					return;
 				}
 
-				var datas = JsonConvert.DeserializeObject<List<string>>(requestDatas.Result);
+				var processos = JsonConvert.DeserializeObject<List<string>>(requestProcessos.Result);
 
 				// A null result leaves the menu with only the personal-agenda entry.
-				if (datas == null) return;
+				if (processos == null) return;
 
-				foreach (var data in datas)
+				foreach (var processo in processos)
 				{
 					// The collection may already be bound to the list view, so items are added on the main thread.
-					if (data == "TodasAgendaConsulta") Device.BeginInvokeOnMainThread(() => lista.Add(new Menu() { Option = "Todas Agendas", Image = "calendar3.png", Tipo = typeof(TodasAgendasView) }));					
+					if (processo == "TodasAgendaConsulta") Device.BeginInvokeOnMainThread(() => lista.Add(new Menu() { Option = "Todas Agendas", Image = "calendar3.png", Tipo = typeof(TodasAgendasView) }));					
 				}
 			}
 			catch (Exception e) { Device.BeginInvokeOnMainThread(() => {
