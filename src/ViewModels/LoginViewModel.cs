@@ -129,7 +129,6 @@ namespace Lansavan.Core.ViewModels
         {
             this.LoginCommand = new Command(this.Login);
             this.MessageService = DependencyService.Get<IMessageService>();
-            var navService = DependencyService.Get<INavigationService>();
 
             this.IsLoading = false;
             this.IsEnabled = true;
@@ -172,8 +171,7 @@ namespace Lansavan.Core.ViewModels
 
             IsLoading = true;
             IsEnabled = false;
-            var task = new Task(LogarUsuario);
-            task.Start();
+            new Task(LogarUsuario).Start();
         }
 
         private async void LogarUsuario()
