@@ -19,7 +19,7 @@ namespace Lansavan.Core
 	{
 		public static AppSistemaDTO Sistema { get; } = new AppSistemaDTO()
 		{
-			URLServidor = $"https://app.vendor.example/LansavanMobile",
+			URLServidor = "https://app.vendor.example/LansavanMobile",
 		};
 
 		/// <summary>
