@@ -25,7 +25,7 @@ namespace Lansavan.Core.Views.Services
 
 			// Replaces the detail instead of pushing, so the settings page starts a new navigation
 			// stack.
-			masterDetail.Detail = new NavigationPage((Page)System.Activator.CreateInstance(typeof(ConfiguracaoView)));
+			masterDetail.Detail = new NavigationPage(new ConfiguracaoView());
 			masterDetail.IsPresented = false;
 		}
 	}
