@@ -19,11 +19,11 @@ using DTO = Lansavan.Core.Models;
 namespace Lansavan.Tests
 {
 	/// <summary>
-	/// Each job from the host's start, with the server replacement on loopback; the saved login lives in a folder of the tests'.
+	/// What the app does, from the host's start, with the server replacement on loopback; the saved login lives in a folder of the tests'.
 	/// </summary>
-	public class JobsTests
+	public class AppTests
 	{
-		static JobsTests()
+		static AppTests()
 		{
 			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "lansavan-tests"));
 			Server.Program.Build(new[] { "--urls", "http://127.0.0.1:5081" }).Start();
